@@ -212,6 +212,7 @@ namespace BGEdit {
 				this.dgView.AllowDelete = false;
 				this.dgView.ListChanged += new ListChangedEventHandler(HandleListChanged);				
 			}
+			this.dataGrid.DataSource = null; // unbound while refilled: Mono's DataGrid loses its current cell otherwise
 			this.dgTable.Clear();
 			for (int i = 1; i <= MaxTeamClass; i++) {
 				string classKey = "Team Class " + i;

@@ -224,7 +224,7 @@ namespace BGEdit
 			LoadOptions();
 
 			string appDir = System.Windows.Forms.Application.StartupPath;
-			string tempDir = appDir + "\\Temp";
+			string tempDir = Path.Combine(appDir, "Temp");
 			if (!Directory.Exists(tempDir))
 			{
 				try {
@@ -243,7 +243,7 @@ namespace BGEdit
 		private static void LoadOptions()
 		{
 			// determine location of xml file
-			string xmlFileName = System.Windows.Forms.Application.StartupPath + "\\BGEdit.xml";
+			string xmlFileName = Path.Combine(System.Windows.Forms.Application.StartupPath, "BGEdit.xml");
 			if (!File.Exists(xmlFileName))
 			{
 				// no XML file
@@ -300,7 +300,7 @@ namespace BGEdit
 		private static void SaveOptions()
 		{
 			// determine location of xml file
-			string xmlFileName = System.Windows.Forms.Application.StartupPath + "\\BGEdit.xml";
+			string xmlFileName = Path.Combine(System.Windows.Forms.Application.StartupPath, "BGEdit.xml");
 
 			// create the document
 			XmlDocument doc = new XmlDocument();
@@ -401,7 +401,7 @@ namespace BGEdit
 				string rootDir = GetCCPath();
 				if (rootDir != null)
 				{
-					openDialog.InitialDirectory = rootDir + "\\Data\\Base";
+					openDialog.InitialDirectory = Path.Combine(rootDir, "Data", "Base");
 				}
 			}
 			else
@@ -458,13 +458,13 @@ namespace BGEdit
 
 			if (ext == "adb")
 			{
-				string exeDir = System.Windows.Forms.Application.StartupPath + "\\Exe";
-				string unpackExe = exeDir + "\\unpack.exe";
+				string exeDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "Exe");
+				string unpackExe = Path.Combine(exeDir, "unpack.exe");
 				if (!File.Exists(unpackExe))
 				{
 					throw (new System.Exception(unpackExe + " does not exist"));
 				}
-				string tempDir = System.Windows.Forms.Application.StartupPath + "\\Temp";
+				string tempDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "Temp");
 				if (!Directory.Exists(tempDir))
 				{
 					throw (new System.Exception("Directory " + tempDir + " does not exist"));
@@ -484,7 +484,7 @@ namespace BGEdit
 					progressBar.Value = i;
 
 					// create the adb file name
-					string adbFileName = sourceDir + "\\" + fileSpec[i].name + ".adb";
+					string adbFileName = Path.Combine(sourceDir, fileSpec[i].name + ".adb");
 
 					// check to make sure it exists
 					if (!File.Exists(adbFileName))
@@ -496,12 +496,12 @@ namespace BGEdit
 					}
 
 					// start the process
-					psi.Arguments = "\"" + adbFileName + "\" \"" + tempDir + "\\" + fileSpec[i].name + ".txt\"";
+					psi.Arguments = "\"" + adbFileName + "\" \"" + Path.Combine(tempDir, fileSpec[i].name + ".txt") + "\"";
 					Process proc = Process.Start(psi);
 					proc.WaitForExit();
 
 					// load the table
-					fileSpec[i].table.Load(tempDir + "\\" + fileSpec[i].name + ".txt");
+					fileSpec[i].table.Load(Path.Combine(tempDir, fileSpec[i].name + ".txt"));
 				}
 			}
 			else
@@ -514,7 +514,7 @@ namespace BGEdit
 					progressForm.Refresh();
 
 					// load the table
-					fileSpec[i].table.Load(sourceDir + "\\" + fileSpec[i].name + ".txt");
+					fileSpec[i].table.Load(Path.Combine(sourceDir, fileSpec[i].name + ".txt"));
 				}
 			}
 
@@ -550,7 +550,7 @@ namespace BGEdit
 			int i = 0;
 			for (; i < fileSpec.Length; i++)
 			{
-				string fileName = MainForm.SourceDir + "\\" + fileSpec[i].name + "." + ext;
+				string fileName = Path.Combine(MainForm.SourceDir, fileSpec[i].name + "." + ext);
 				if (File.Exists(fileName) &&
 					(File.GetAttributes(fileName) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
 				{
@@ -570,13 +570,13 @@ namespace BGEdit
 
 			if (MainForm.SaveFileType == FileType.Adb)
 			{
-				string repackExe = System.Windows.Forms.Application.StartupPath + "\\Exe";
-				repackExe += "\\repack.exe";
+				string repackExe = Path.Combine(System.Windows.Forms.Application.StartupPath, "Exe");
+				repackExe = Path.Combine(repackExe, "repack.exe");
 				if (!File.Exists(repackExe))
 				{
 					throw (new System.Exception(repackExe + " does not exist"));
 				}
-				string tempDir = System.Windows.Forms.Application.StartupPath + "\\Temp";
+				string tempDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "Temp");
 				if (!Directory.Exists(tempDir))
 				{
 					throw (new System.Exception("Directory " + tempDir + " does not exist"));
@@ -597,11 +597,11 @@ namespace BGEdit
 					progressForm.Refresh();
 
 					// save the txt file before repackaging
-					fileSpec[i].table.Save(tempDir + "\\" + fileSpec[i].name + ".txt");
+					fileSpec[i].table.Save(Path.Combine(tempDir, fileSpec[i].name + ".txt"));
 
 					// start the process
-					psi.Arguments = "\"" + tempDir + "\\" + fileSpec[i].name + ".txt\" \"" +
-									MainForm.SourceDir + "\\" + fileSpec[i].name + ".adb\"";
+					psi.Arguments = "\"" + Path.Combine(tempDir, fileSpec[i].name + ".txt") + "\" \"" +
+									Path.Combine(MainForm.SourceDir, fileSpec[i].name + ".adb") + "\"";
 					Process proc = Process.Start(psi);
 					proc.WaitForExit();
 				}
@@ -617,7 +617,7 @@ namespace BGEdit
 					progressForm.Refresh();
 
 					// save the table
-					fileSpec[i].table.Save(MainForm.SourceDir + "\\" + fileSpec[i].name + ".txt");
+					fileSpec[i].table.Save(Path.Combine(MainForm.SourceDir, fileSpec[i].name + ".txt"));
 				}
 			}
 
@@ -671,7 +671,7 @@ namespace BGEdit
 
 		private void HandleHelpAll(object sender, System.EventArgs e)
 		{
-			string fileName = System.Windows.Forms.Application.StartupPath + "\\BGEdit.htm";
+			string fileName = Path.Combine(System.Windows.Forms.Application.StartupPath, "BGEdit.htm");
 			byte[] buffer = new byte[256];
 			APICall.FindExecutable("BGEdit.htm", System.Windows.Forms.Application.StartupPath, buffer);
 			byte[] unicodeBuffer = Encoding.Convert(Encoding.ASCII, Encoding.Unicode, buffer);

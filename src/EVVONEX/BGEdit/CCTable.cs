@@ -190,7 +190,7 @@ namespace BGEdit
 	public class CCTable
 	{
 		ArrayList	columns;
-		ArrayList	rows;
+		System.Collections.Generic.List<CCRow>	rows;
 		int			bytesRequired;	// would prefer to derive this every time, but that more frequently useful.
 		bool		modified;
 		
@@ -225,7 +225,7 @@ namespace BGEdit
 			get {return columns; }
 		}
 
-		public ArrayList Rows
+		public System.Collections.Generic.List<CCRow> Rows
 		{
 			get {return rows;}
 		}
@@ -259,7 +259,7 @@ namespace BGEdit
 				throw new Exception("Failed to open file " + filename);
 			}
 
-			rows = new ArrayList();
+			rows = new System.Collections.Generic.List<CCRow>();
 
 			for(CCRow row=NewRow(); row.Read(ccFile);  row=NewRow())
 			{
@@ -335,7 +335,7 @@ namespace BGEdit
 				column = new CCColumnDef(name, typeCode, length);
 				break;
 			}
-			return true;
+			return column != null;
 		}
 
 		void ParseLine(
@@ -398,7 +398,14 @@ namespace BGEdit
 			DataTable dataTable = new DataTable();
 			int c;
 			for(c = 0; c<columns.Count; ++c)
-				dataTable.Columns.Add(new DataColumn(null, typeof(string)));
+				dataTable.Columns.Add(new DataColumn(((CCColumnDef)columns[c]).name, typeof(string)));
+			for(int r = 0; r<rows.Count; ++r)
+			{
+				DataRow dataRow = dataTable.NewRow();
+				for(c = 0; c<columns.Count; ++c)
+					dataRow[c] = rows[r][((CCColumnDef)columns[c]).name].ToString();
+				dataTable.Rows.Add(dataRow);
+			}
 
 			Form form = new Form();
 			DataGrid dataGrid = new DataGrid();
