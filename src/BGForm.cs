@@ -93,6 +93,8 @@ namespace BGEdit {
 				}
 			}
 			this.bgs= (int[])bgIndicies.ToArray(typeof(int));
+			if (this.bgs.Length == 0)
+				return;
 			this.bgListBox.SelectedIndex = 0;
 			UpdateBGForm(bgs[0]);
 		}
@@ -160,7 +162,7 @@ namespace BGEdit {
 						childNode = new TreeNode();
 						string labelText = ((string)((CCRow)teams.Rows[j])[Constants.TeamName] + " (" + MainForm.TeamTypes[(int)teamType] + ")");
 						childNode.Text = labelText;
-						childNode.Tag = j;
+						childNode.Tag = (int)(short)((CCRow)teams.Rows[j])["Class"];
 						node.Nodes.Add(childNode);
 					}
 				}
@@ -183,7 +185,7 @@ namespace BGEdit {
 			this.firstFPIndex = i; // save for when requested
 			// now locate representation for current date and difficulty
 			bool locatedFP = false;
-			for (; (fpClass == (int)((CCRow)fpools.Rows[i])["Class"]); i++) {
+			for (; i < fpools.Rows.Count && (fpClass == (int)((CCRow)fpools.Rows[i])["Class"]); i++) {
 				if (MainForm.Date == (int)((CCRow)fpools.Rows[i])["Date"] && MainForm.Difficulty == (int)((CCRow)fpools.Rows[i])["Difficulty"]) {					
 					this.UpdateFPTable(i);
 					locatedFP = true;
@@ -271,10 +273,11 @@ namespace BGEdit {
 		}
 
 		private void HandleListChanged(object sender, ListChangedEventArgs e) {
-			// get rid of quantity update noise that occurs when the focus is set from the dataview to the treeview
-			if (this.updatingFPControls)
+			// get rid of quantity update noise that occurs when the focus is set from the dataview to the treeview,
+			// and of the notices of a refill or a sort, which edit no quantity (an edit in a sorted view may move its row)
+			if (this.updatingFPControls || (e.ListChangedType != ListChangedType.ItemChanged && e.ListChangedType != ListChangedType.ItemMoved))
 				return;
-			int newRowIndex = e.NewIndex;
+			int newRowIndex = this.dgTable.Rows.IndexOf(this.dgView[e.NewIndex].Row);
 			int teamClass = (int)this.dgTable.Rows[newRowIndex]["Class"];
 			int modifiedColumn = newRowIndex + 1;
 			string teamClassKey = "Team Class " + modifiedColumn;
@@ -315,7 +318,7 @@ namespace BGEdit {
 			int rowIndex = this.dataGrid.CurrentCell.RowNumber;
 			if (rowIndex >= this.dgTable.Rows.Count)
 				return;
-			int teamClass = (int)dgTable.Rows[rowIndex]["Class"];
+			int teamClass = (int)this.dgView[rowIndex]["Class"];
 			DeleteTeam(this.currentFPIndex, teamClass);		
 			this.dgTable = null;
 			this.UpdateFPTable(this.currentFPIndex);

@@ -67,7 +67,7 @@ namespace BGEdit{
             // add items
             for(int i = 0; i < teamTable.Rows.Count; i++){
                 string str = (string)teamTable.Rows[i][Constants.TeamName] + 
-                    " ("+i.ToString()+")";
+                    " ("+((short)teamTable.Rows[i]["Class"]).ToString()+")";
                 replaceComboBox.Items.Add(str);
                 withComboBox.Items.Add(str);
             }

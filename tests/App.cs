@@ -51,7 +51,13 @@ namespace BGEdit.Tests
 				File.WriteAllText(OptionsFile, options);
 			Timer watchdog = new Timer();
 			watchdog.Interval = 30000;
-			watchdog.Tick += delegate { watchdog.Stop(); Fail(new TimeoutException("a dialog was left open")); };
+			watchdog.Tick += delegate
+			{
+				// closes the topmost form only: a main form closed inside a dialog's loop would never end the run
+				if (error == null)
+					error = new TimeoutException("a dialog was left open");
+				Application.OpenForms[Application.OpenForms.Count - 1].Close();
+			};
 			watchdog.Start();
 			When(form => form is MainForm, form =>
 			{

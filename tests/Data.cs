@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace BGEdit.Tests
 {
 	// Small tables in the layout of Tables.ini, written by CCTable into a folder of the test's own.
-	// A team's Class is its row index; pool quantities tell each pool entry apart.
+	// Teams are written last first, so a team's Class is not its row index; pool quantities tell each pool entry apart.
 	public static class Data
 	{
 		public static readonly int[][] Entries = { new[] { 0, 2 }, new[] { 1, 2 }, new[] { 0, 3 }, new[] { 1, 3 } };
@@ -99,7 +99,7 @@ namespace BGEdit.Tests
 		static void Teams(string folder, string name, params object[] teams)
 		{
 			CCTable table = Table(folder, name);
-			for (int i = 0; i < teams.Length / 2; i++)
+			for (int i = teams.Length / 2 - 1; i >= 0; i--)
 			{
 				CCRow row = table.NewRow();
 				row["Name"] = teams[2 * i];

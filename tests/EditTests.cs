@@ -53,12 +53,14 @@ namespace BGEdit.Tests
 				App.Press(MainForm.AlliedBGForm, "addButton");
 				Assert.Equal(new[] { "Rifle Squad 102", "Sherman 0", "Bazooka 0" }, App.Pool(MainForm.AlliedBGForm));
 
+				// sorted by Name, as a click on its header does: Bazooka, Rifle Squad, Sherman
 				DataGrid grid = App.Find<DataGrid>(MainForm.AlliedBGForm, "dataGrid");
-				DataRowView bazooka = ((DataView)grid.DataSource)[2];
+				((DataView)grid.DataSource).Sort = "Name";
+				DataRowView bazooka = ((DataView)grid.DataSource)[0];
 				bazooka.BeginEdit();
 				bazooka["Quantity"] = 7;
 				bazooka.EndEdit();
-				grid.CurrentCell = new DataGridCell(1, 1);
+				grid.CurrentCell = new DataGridCell(2, 1);
 				App.Press(MainForm.AlliedBGForm, "removeButton");
 
 				Assert.Equal(new[] { "Rifle Squad 102", "Bazooka 7" }, App.Pool(MainForm.AlliedBGForm));

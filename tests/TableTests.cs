@@ -81,7 +81,7 @@ namespace BGEdit.Tests
 			DataTable shown = (DataTable)App.Find<DataGrid>(form).Single().DataSource;
 			form.Close();
 			Assert.Equal(new[] { "Name", "Type", "Class" }, shown.Columns.Cast<DataColumn>().Select(column => column.ColumnName));
-			Assert.Equal(new[] { "Rifle Squad 7 0", "HQ Section 0 1", "Sherman 34 2", "Bazooka 5 3" }, shown.Rows.Cast<DataRow>().Select(row => string.Join(" ", row.ItemArray)));
+			Assert.Equal(new[] { "Bazooka 5 3", "Sherman 34 2", "HQ Section 0 1", "Rifle Squad 7 0" }, shown.Rows.Cast<DataRow>().Select(row => string.Join(" ", row.ItemArray)));
 		}
 
 		[Fact]
