@@ -413,15 +413,16 @@ namespace BGEdit
 				return;
 			}
 			string ext;
-			if (openDialog.FileName.IndexOf(".adb") != -1)
+			FileType saveFileType;
+			if (Path.GetExtension(openDialog.FileName).ToLower() == ".adb")
 			{
 				ext = "adb";
-				MainForm.SaveFileType = FileType.Adb;
+				saveFileType = FileType.Adb;
 			}
-			else if (openDialog.FileName.IndexOf(".txt") != -1)
+			else if (Path.GetExtension(openDialog.FileName).ToLower() == ".txt")
 			{
 				ext = "txt";
-				MainForm.SaveFileType = FileType.Txt;
+				saveFileType = FileType.Txt;
 			}
 			else
 			{
@@ -429,8 +430,12 @@ namespace BGEdit
 				return;
 			}
 			string sourceDir = Path.GetDirectoryName(openDialog.FileName);
-			LoadFiles(sourceDir, ext);
+			if (!LoadFiles(sourceDir, ext))
+			{
+				return;
+			}
 			MainForm.SourceDir = sourceDir;
+			MainForm.SaveFileType = saveFileType;
 
 			// enable File/Save BGroups/FPools
 			MainForm.SaveMenuItem.Enabled = true;
@@ -439,7 +444,7 @@ namespace BGEdit
 			MainForm.PrintMenuItem.Enabled = true;
 		}
 
-		private void LoadFiles(string sourceDir, string ext)
+		private bool LoadFiles(string sourceDir, string ext)
 		{
 			// file spec
 			CCFile[] fileSpec = new CCFile[4];
@@ -462,11 +467,13 @@ namespace BGEdit
 				string unpackExe = Path.Combine(exeDir, "unpack.exe");
 				if (!File.Exists(unpackExe))
 				{
+					progressForm.Close();
 					throw (new System.Exception(unpackExe + " does not exist"));
 				}
 				string tempDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "Temp");
 				if (!Directory.Exists(tempDir))
 				{
+					progressForm.Close();
 					throw (new System.Exception("Directory " + tempDir + " does not exist"));
 				}
 
@@ -492,13 +499,22 @@ namespace BGEdit
 						MessageBox.Show("Failed to load BGroups/FPools because file " + adbFileName +
 										" does not exist");
 						progressForm.Close();
-						return;
+						return false;
 					}
 
 					// start the process
 					psi.Arguments = "\"" + adbFileName + "\" \"" + Path.Combine(tempDir, fileSpec[i].name + ".txt") + "\"";
 					Process proc = Process.Start(psi);
 					proc.WaitForExit();
+					int exitCode = proc.ExitCode;
+					proc.Close();
+					if (exitCode != 0)
+					{
+						MessageBox.Show("Failed to load BGroups/FPools because file " + adbFileName +
+										" could not be unpacked");
+						progressForm.Close();
+						return false;
+					}
 
 					// load the table
 					fileSpec[i].table.Load(Path.Combine(tempDir, fileSpec[i].name + ".txt"));
@@ -523,6 +539,7 @@ namespace BGEdit
 
 			// signal that BGroup and FPools are loaded
 			OnBGroupsFPoolsLoaded();
+			return true;
 		}
 
 		private void HandleSaveBGroupsFPools(object sender, System.EventArgs e)
@@ -574,11 +591,13 @@ namespace BGEdit
 				repackExe = Path.Combine(repackExe, "repack.exe");
 				if (!File.Exists(repackExe))
 				{
+					progressForm.Close();
 					throw (new System.Exception(repackExe + " does not exist"));
 				}
 				string tempDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "Temp");
 				if (!Directory.Exists(tempDir))
 				{
+					progressForm.Close();
 					throw (new System.Exception("Directory " + tempDir + " does not exist"));
 				}
 
@@ -604,6 +623,7 @@ namespace BGEdit
 									Path.Combine(MainForm.SourceDir, fileSpec[i].name + ".adb") + "\"";
 					Process proc = Process.Start(psi);
 					proc.WaitForExit();
+					proc.Close();
 				}
 			}
 			else
@@ -702,6 +722,7 @@ namespace BGEdit
 			}
 
 			object objValue = key.GetValue("InstalledTo");
+			key.Close();
 			if (objValue == null)
 			{
 				return null;
