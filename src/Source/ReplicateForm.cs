@@ -115,55 +115,61 @@ namespace BGEdit
 			int sourceFPIndex = curFPIndex;
 			int origClassVal = (int)fpTable.Rows[curFPIndex]["Class"];
 
-			for ( i = 0; i < fpTable.Rows.Count; i++ )
+			try
 			{
-				if ( i != progressBar.Value )
+				for ( i = 0; i < fpTable.Rows.Count; i++ )
 				{
-					progressBar.Value = i;
-				}
-
-				// Don't replicate so-called core-less "allied" or "american" force pools.
-				string fpName = (string)fpTable.Rows[i]["Name"];
-
-				if ( fpName.IndexOf ( "Allied" ) != -1 || fpName.IndexOf ( "American" ) != -1 ||
-					fpName.IndexOf ( "German" ) != -1 )
-				{
-					continue;
-				}
-
-				nation = (byte)fpTable.Rows[i]["Nationality"];
-				classval = (int)fpTable.Rows[i]["Class"];
-				
-				if ( replicateMode == ReplicateMode.All || 
-					( replicateMode == ReplicateMode.Side && nation == (byte)curSide ) )
-				{
-					// The current fpIndex may pertain to the proper side, but, since replication
-					// is within all FP's from both sides, need to find an FP from the matching
-					// type on the other side, though kept with the same date/difficulty (normal/normal
-					// or mission/mission)
-					if ( classval != lastClassVal )
+					if ( i != progressBar.Value )
 					{
-						sourceFPIndex = FindSourceFP ( i, classval, curDate, curDifficulty );
+						progressBar.Value = i;
 					}
-				}
-				
-				if ( replicateMode == ReplicateMode.All || 
-					( replicateMode == ReplicateMode.Side && nation == (byte)curSide ) ||
-					( replicateMode == ReplicateMode.FP && classval == origClassVal ) )
-				{
-					// Need to replicate this force pool
-					if ( (int)fpTable.Rows[i]["Date"] != curDate ||
-						(int)fpTable.Rows[i]["Difficulty"] != curDifficulty )
+
+					// Don't replicate so-called core-less "allied" or "american" force pools.
+					string fpName = (string)fpTable.Rows[i]["Name"];
+
+					if ( fpName.IndexOf ( "Allied" ) != -1 || fpName.IndexOf ( "American" ) != -1 ||
+						fpName.IndexOf ( "German" ) != -1 )
 					{
-						CopyForcePool ( sourceFPIndex, i );
+						continue;
 					}
-				}
+
+					nation = (byte)fpTable.Rows[i]["Nationality"];
+					classval = (int)fpTable.Rows[i]["Class"];
 				
-				lastClassVal = classval;
+					if ( replicateMode == ReplicateMode.All || 
+						( replicateMode == ReplicateMode.Side && nation == (byte)curSide ) )
+					{
+						// The current fpIndex may pertain to the proper side, but, since replication
+						// is within all FP's from both sides, need to find an FP from the matching
+						// type on the other side, though kept with the same date/difficulty (normal/normal
+						// or mission/mission)
+						if ( classval != lastClassVal )
+						{
+							sourceFPIndex = FindSourceFP ( i, classval, curDate, curDifficulty );
+						}
+					}
+				
+					if ( replicateMode == ReplicateMode.All || 
+						( replicateMode == ReplicateMode.Side && nation == (byte)curSide ) ||
+						( replicateMode == ReplicateMode.FP && classval == origClassVal ) )
+					{
+						// Need to replicate this force pool
+						if ( (int)fpTable.Rows[i]["Date"] != curDate ||
+							(int)fpTable.Rows[i]["Difficulty"] != curDifficulty )
+						{
+							CopyForcePool ( sourceFPIndex, i );
+						}
+					}
+				
+					lastClassVal = classval;
+				}
+
+				MessageBox.Show ( "Replication complete" );
 			}
-
-			MessageBox.Show ( "Replication complete" );
-			progressForm.Close();
+			finally
+			{
+				progressForm.Close();
+			}
 			this.Close();
 		}
 

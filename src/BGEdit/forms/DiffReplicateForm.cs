@@ -116,46 +116,52 @@ namespace BGEdit
 			int			srcFPIndex = curFPIndex;
 
 			curFPTeamClass = (int)((CCRow)tbl.Rows[curFPIndex])["Class"];
-			for(i = 0; i < tbl.Rows.Count; i++)
+			try
 			{
-				string curName;
-				int curFPDate;
-				int curFPDifficulty;
-
-				if(i != curProgBar.Value)
-					curProgBar.Value = i;
-
-				// Default force pools are never replicated.
-				curName = (string)((CCRow)tbl.Rows[i])["Name"];
-				if(curName.IndexOf("Allied") != -1 || curName.IndexOf("American") != -1 || curName.IndexOf("German") != -1)
-					continue;
-
-				curNationality = (byte)((CCRow)tbl.Rows[i])["Nationality"];
-				curTeamClass = (int)((CCRow)tbl.Rows[i])["Class"];
-
-				if( replicateMode == ReplicateMode.All
-					|| (replicateMode == ReplicateMode.Side && (byte)curSide == curNationality) )
+				for(i = 0; i < tbl.Rows.Count; i++)
 				{
-					if(curTeamClass != prevTeamClass)
-						srcFPIndex = FindSourceFP(i, curTeamClass, curDate, curDifficulty);
+					string curName;
+					int curFPDate;
+					int curFPDifficulty;
+
+					if(i != curProgBar.Value)
+						curProgBar.Value = i;
+
+					// Default force pools are never replicated.
+					curName = (string)((CCRow)tbl.Rows[i])["Name"];
+					if(curName.IndexOf("Allied") != -1 || curName.IndexOf("American") != -1 || curName.IndexOf("German") != -1)
+						continue;
+
+					curNationality = (byte)((CCRow)tbl.Rows[i])["Nationality"];
+					curTeamClass = (int)((CCRow)tbl.Rows[i])["Class"];
+
+					if( replicateMode == ReplicateMode.All
+						|| (replicateMode == ReplicateMode.Side && (byte)curSide == curNationality) )
+					{
+						if(curTeamClass != prevTeamClass)
+							srcFPIndex = FindSourceFP(i, curTeamClass, curDate, curDifficulty);
+					}
+
+					if( replicateMode == ReplicateMode.All
+						|| ( (replicateMode == ReplicateMode.Side && (byte)curSide == curNationality)
+								|| (replicateMode == ReplicateMode.FP && curTeamClass == curFPTeamClass) ) )
+					{
+		                curFPDate = (int)((CCRow)tbl.Rows[i])["Date"];
+		                curFPDifficulty = (int)((CCRow)tbl.Rows[i])["Difficulty"];
+
+						if(curFPDate == curDate && curFPDifficulty != curDifficulty)
+							CopyForcePool(srcFPIndex, i);
+					}
+
+					prevTeamClass = curTeamClass;
 				}
 
-				if( replicateMode == ReplicateMode.All
-					|| ( (replicateMode == ReplicateMode.Side && (byte)curSide == curNationality)
-							|| (replicateMode == ReplicateMode.FP && curTeamClass == curFPTeamClass) ) )
-				{
-	                curFPDate = (int)((CCRow)tbl.Rows[i])["Date"];
-	                curFPDifficulty = (int)((CCRow)tbl.Rows[i])["Difficulty"];
-
-					if(curFPDate == curDate && curFPDifficulty != curDifficulty)
-						CopyForcePool(srcFPIndex, i);
-				}
-
-				prevTeamClass = curTeamClass;
+				MessageBox.Show("Replication complete");
 			}
-
-			MessageBox.Show("Replication complete");
-			curForm.Close();
+			finally
+			{
+				curForm.Close();
+			}
 			this.Close();
 		}
 
@@ -202,7 +208,7 @@ namespace BGEdit
 				((CCRow)tbl.Rows[destFPIndex])[colName] = (short)-1;
 				((CCRow)tbl.Rows[destFPIndex])[colName_qty] = 0;
 			}
-			for(l = 1; l < MaxTeamClass; l++)
+			for(l = 1; l <= MaxTeamClass; l++)
 			{
 				colName = "Team Class " + l.ToString();
 				colName_qty = "Quantity " + l.ToString();

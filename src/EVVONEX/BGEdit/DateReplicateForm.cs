@@ -133,54 +133,60 @@ namespace BGEdit
 			// Class of our FP that we're going to replicate
 			int fpClass = curClass= (int)((CCRow)fpTable.Rows[curFPIndex])["Class"];
 
-			for(i=0; i<fpTable.Rows.Count; ++i)
+			try
 			{
-				if (i != progressBar.Value)
-					progressBar.Value = i;
+				for(i=0; i<fpTable.Rows.Count; ++i)
+				{
+					if (i != progressBar.Value)
+						progressBar.Value = i;
 
-				string fpName = (string)((CCRow)fpTable.Rows[i])["Name"];
+					string fpName = (string)((CCRow)fpTable.Rows[i])["Name"];
 
-				// animation FP's start with "American", "Allied" or "German" -- pass  
-				// by the animation FP's
+					// animation FP's start with "American", "Allied" or "German" -- pass  
+					// by the animation FP's
 				
-				if (fpName.IndexOf("Allied")!=-1 ||
-					fpName.IndexOf("American")!=-1 ||
-					fpName.IndexOf("German")!=-1)
-					continue;
+					if (fpName.IndexOf("Allied")!=-1 ||
+						fpName.IndexOf("American")!=-1 ||
+						fpName.IndexOf("German")!=-1)
+						continue;
 
-				curNationality = (byte)((CCRow)fpTable.Rows[i])["Nationality"];
+					curNationality = (byte)((CCRow)fpTable.Rows[i])["Nationality"];
 
-				curClass = (int)((CCRow)fpTable.Rows[i])["Class"];
+					curClass = (int)((CCRow)fpTable.Rows[i])["Class"];
 
-				if ((replicateMode == ReplicateMode.All) || 
-					(replicateMode == ReplicateMode.Side) && (curNationality == (int)curSide))
-				{
-					// find the FP at our date and classCurClass corresponding to 
-					// current nationality and difficulty -- any given FP should appear
-					// only one time in the set of force pools -- animator FP's are different
-					// though since they appear once for each scenario
-					// 
-				    // optimization, doee only once for each
-					if (curClass != curClassLastTime)  // abort if we already did this class
-						newFPIndex = FindSourceFP(i, curClass, curDate, curDifficulty);
+					if ((replicateMode == ReplicateMode.All) || 
+						(replicateMode == ReplicateMode.Side) && (curNationality == (int)curSide))
+					{
+						// find the FP at our date and classCurClass corresponding to 
+						// current nationality and difficulty -- any given FP should appear
+						// only one time in the set of force pools -- animator FP's are different
+						// though since they appear once for each scenario
+						// 
+					    // optimization, doee only once for each
+						if (curClass != curClassLastTime)  // abort if we already did this class
+							newFPIndex = FindSourceFP(i, curClass, curDate, curDifficulty);
+					}
+
+					if ((replicateMode == ReplicateMode.All) || 
+						((replicateMode == ReplicateMode.Side) && (curNationality == (int)curSide)) ||
+						((replicateMode == ReplicateMode.FP) && (curClass == fpClass)))
+					{
+						int fpDate = (int)((CCRow)fpTable.Rows[i])["Date"];
+						int fpDifficulty = (int)((CCRow)fpTable.Rows[i])["Difficulty"]; 
+
+						if ((fpDate!=curDate) && (fpDifficulty==curDifficulty))
+							CopyForcePool(newFPIndex, i);
+					}
+
+					curClassLastTime = curClass;
+
 				}
-
-				if ((replicateMode == ReplicateMode.All) || 
-					((replicateMode == ReplicateMode.Side) && (curNationality == (int)curSide)) ||
-					((replicateMode == ReplicateMode.FP) && (curClass == fpClass)))
-				{
-					int fpDate = (int)((CCRow)fpTable.Rows[i])["Date"];
-					int fpDifficulty = (int)((CCRow)fpTable.Rows[i])["Difficulty"]; 
-
-					if ((fpDate!=curDate) && (fpDifficulty==curDifficulty))
-						CopyForcePool(newFPIndex, i);
-				}
-
-				curClassLastTime = curClass;
-
+				MessageBox.Show("Replication complete");
 			}
-			MessageBox.Show("Replication complete");
-			progressForm.Close();
+			finally
+			{
+				progressForm.Close();
+			}
 			this.Close();
 		}
 
