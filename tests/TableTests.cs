@@ -44,6 +44,10 @@ namespace BGEdit.Tests
 			Assert.Equal(new object[] { (byte)7, (short)-2, 70000, "abc" }, new[] { loaded["B"], loaded["W"], loaded["I"], loaded["S"] });
 			Assert.Equal(new byte[] { 1, 2, 3 }, (byte[])loaded["P"]);
 			Assert.Equal(new byte[] { 4, 5 }, (byte[])loaded["H"]);
+
+			// a string as long as the column, or longer, keeps its NUL terminator
+			loaded["S"] = "abcdefghij";
+			Assert.Equal("abcdefg", loaded["S"]);
 		}
 
 		[Theory]

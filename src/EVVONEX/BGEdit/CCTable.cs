@@ -134,7 +134,7 @@ namespace BGEdit
 														System.Text.Encoding.ASCII,
 														System.Text.Encoding.Unicode.GetBytes(s));
 						int c;
-						for(c=0; c<scratch.Length; ++c)
+						for(c=0; c<scratch.Length && c<((CCColumnData)columns[i]).data.Length-1; ++c)
 							((CCColumnData)columns[i]).data[c] = (byte)scratch[c];
 						for(; c<((CCColumnData)columns[i]).data.Length; ++c)
 							((CCColumnData)columns[i]).data[c] = (byte)0;
@@ -175,9 +175,9 @@ namespace BGEdit
 				{
 					file.Write(((CCColumnData)columns[i]).data, 0, ((CCColumnData)columns[i]).length);
 				}
-				catch
+				catch (Exception e)
 				{
-				   throw new Exception("Failure occured on write to file " + file.Name);		
+				   throw new Exception("Failure occured on write to file " + file.Name, e);		
 				}			  
 			}
 
@@ -213,6 +213,7 @@ namespace BGEdit
 			CCColumnDef colDef;
 			while (ReadColumn(f, out colDef))
 				columns.Add(colDef);
+			f.Close();
 			int bytesReq = 0;
 			for(int i=0; i<columns.Count; ++i)
 				bytesReq += ((CCColumnDef)columns[i]).length;
@@ -261,12 +262,17 @@ namespace BGEdit
 
 			rows = new System.Collections.Generic.List<CCRow>();
 
-			for(CCRow row=NewRow(); row.Read(ccFile);  row=NewRow())
+			try
 			{
-				rows.Add(row);
+				for(CCRow row=NewRow(); row.Read(ccFile);  row=NewRow())
+				{
+					rows.Add(row);
+				}
 			}
-
-			ccFile.Close();
+			finally
+			{
+				ccFile.Close();
+			}
 		}
 
 		public void Save(string filename)
@@ -282,13 +288,18 @@ namespace BGEdit
 			}
 
 			CCRow row;
-			for(int i=0; i<Rows.Count; ++i)
+			try
 			{
-				row = (CCRow)(rows[i]);
-				row.Write(ccFile);
+				for(int i=0; i<Rows.Count; ++i)
+				{
+					row = (CCRow)(rows[i]);
+					row.Write(ccFile);
+				}
 			}
-
-			ccFile.Close();
+			finally
+			{
+				ccFile.Close();
+			}
 		}
 
 
@@ -321,7 +332,7 @@ namespace BGEdit
 			string line;
 			while((line = defFile.ReadLine())!=null)
 			{
-				if (line.Length == 0)
+				if (line.Length == 0 || line[0] == ';')
 					continue;
 				if (line[0] == '[')
 					return false;
