@@ -56,6 +56,7 @@ namespace BGEdit
 			memStream.Position = 0;
 			streamToPrint = new StreamReader ( memStream );
 			pd.Print();
+			printFont.Dispose();
 			streamToPrint.Close();
 			memStream.Close();
 			writer.Close();
@@ -280,8 +281,11 @@ namespace BGEdit
 				yPos = topMargin + 
 					( count * printFont.GetHeight ( ev.Graphics ) );
 				
-				ev.Graphics.DrawString ( line, printFont, Brushes.Black,
-					leftMargin, yPos, new StringFormat() );
+				using ( StringFormat format = new StringFormat() )
+				{
+					ev.Graphics.DrawString ( line, printFont, Brushes.Black,
+						leftMargin, yPos, format );
+				}
 				count++;
 			}
 
