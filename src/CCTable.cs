@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Data;
 using System.Collections;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Text;
 
@@ -57,7 +58,7 @@ namespace BGEdit
 			{
 				int i;
 				for(i=0; i<columns.Count; ++i)
-					if ((string)((CCColumnData)columns[i]).name == name)
+					if (((CCColumnData)columns[i]).name == name)
 						break;
 
 				if (i == columns.Count)
@@ -70,11 +71,11 @@ namespace BGEdit
 
 				switch(typeCode)
 				{
-					case 'B':	returnValue = (byte)data[0];
+					case 'B':	returnValue = data[0];
 							break;
 					case 'S':
 							for(i=0; i<data.Length; ++i)
-								if (data[i] == (byte)0)
+								if (data[i] == 0)
 									break;
 							if (i == data.Length)
 								throw new Exception("Null char not found");
@@ -86,12 +87,12 @@ namespace BGEdit
 
 							returnValue = System.Text.Encoding.Unicode.GetString(scratch);
 							break;
-					case 'W':	returnValue = (short)(BitConverter.ToInt16(data, 0));
+					case 'W':	returnValue = BitConverter.ToInt16(data, 0);
 							break;
-					case 'I': 	returnValue = (int)(BitConverter.ToInt32(data, 0));
+					case 'I': 	returnValue = BitConverter.ToInt32(data, 0);
 							break;
 					case 'H':
-					case 'P':	returnValue = (byte[])data;
+					case 'P':	returnValue = data;
 							break;
 					default: throw new Exception("Unknown typeCode: " + typeCode);
 				}
@@ -135,9 +136,9 @@ namespace BGEdit
 														System.Text.Encoding.Unicode.GetBytes(s));
 						int c;
 						for(c=0; c<scratch.Length && c<((CCColumnData)columns[i]).data.Length-1; ++c)
-							((CCColumnData)columns[i]).data[c] = (byte)scratch[c];
+							((CCColumnData)columns[i]).data[c] = scratch[c];
 						for(; c<((CCColumnData)columns[i]).data.Length; ++c)
-							((CCColumnData)columns[i]).data[c] = (byte)0;
+							((CCColumnData)columns[i]).data[c] = 0;
 						break;
 					default: throw new Exception("Unknown typeCode: " + typeCode);
 				}
@@ -151,7 +152,7 @@ namespace BGEdit
 			for(int i=0; i<remaining; ++i)
 			{
 				int numRead = file.Read(((CCColumnData)columns[i]).data, 0, ((CCColumnData)columns[i]).length);
-				if (numRead < (int)(((CCColumnData)columns[i]).length))
+				if (numRead < ((CCColumnData)columns[i]).length)
 				{
 						if (i == 0) // didn't find even one
 							return false;
@@ -190,7 +191,7 @@ namespace BGEdit
 	public class CCTable
 	{
 		ArrayList	columns;
-		System.Collections.Generic.List<CCRow>	rows;
+		List<CCRow>	rows;
 		int			bytesRequired;	// would prefer to derive this every time, but that more frequently useful.
 		bool		modified;
 		
@@ -214,10 +215,8 @@ namespace BGEdit
 			while (ReadColumn(f, out colDef))
 				columns.Add(colDef);
 			f.Close();
-			int bytesReq = 0;
 			for(int i=0; i<columns.Count; ++i)
-				bytesReq += ((CCColumnDef)columns[i]).length;
-			bytesRequired = bytesReq;
+				bytesRequired += ((CCColumnDef)columns[i]).length;
 		}
 
 
@@ -226,7 +225,7 @@ namespace BGEdit
 			get {return columns; }
 		}
 
-		public System.Collections.Generic.List<CCRow> Rows
+		public List<CCRow> Rows
 		{
 			get {return rows;}
 		}
@@ -260,7 +259,7 @@ namespace BGEdit
 				throw new Exception("Failed to open file " + filename);
 			}
 
-			rows = new System.Collections.Generic.List<CCRow>();
+			rows = new List<CCRow>();
 
 			try
 			{
@@ -292,7 +291,7 @@ namespace BGEdit
 			{
 				for(int i=0; i<Rows.Count; ++i)
 				{
-					row = (CCRow)(rows[i]);
+					row = rows[i];
 					row.Write(ccFile);
 				}
 			}
@@ -305,8 +304,7 @@ namespace BGEdit
 
 		public CCRow NewRow()
 		{
-			CCRow row = new CCRow(this);
-			return row;
+			return new CCRow(this);
 		}
 
 
@@ -395,11 +393,11 @@ namespace BGEdit
 			switch (typeCode)
 			{
 				case 'B':	length = 1; return;
-				case 'S': 	length = length; return;
+				case 'S': 	return;
 				case 'W':	length = 2; return;
 				case 'I':	length = 4; return;
 				case 'H':
-				case 'P':	length = length; return;
+				case 'P':	return;
 				default: throw new Exception("Unknown type code: " + typeCode);
 			}
 		}
