@@ -83,10 +83,10 @@ namespace BGEdit {
 			this.bgListBox.Items.Clear();
 			ArrayList bgIndicies = new ArrayList();
 			for (int i = 0; i < MainForm.BGroups.Rows.Count; i++) {
-				string name = (string)((CCRow)MainForm.BGroups.Rows[i])["Name"];
+				string name = (string)MainForm.BGroups.Rows[i]["Name"];
 				if (name.IndexOf("Allied") != -1 || name.IndexOf("American") != -1 || name.IndexOf("German") != -1)
 					continue;
-				byte nat = (byte)((CCRow)MainForm.BGroups.Rows[i])["Nationality"];
+				byte nat = (byte)MainForm.BGroups.Rows[i]["Nationality"];
 				if (nat == (byte)side) {
 					this.bgListBox.Items.Add(name);
 					bgIndicies.Add(i);
@@ -127,10 +127,10 @@ namespace BGEdit {
 		private void UpdateBGControls(int bgIndex) {			
 			for (int i = 1; i <= 15; i++) {
 				string key = "Team " + i + " Type";
-				int teamTypeCode = (int)((CCRow)MainForm.BGroups.Rows[bgIndex])[key];
+				int teamTypeCode = (int)MainForm.BGroups.Rows[bgIndex][key];
 				if (teamTypeCode > 38) { // position of last team type id
 					string sideDesc = (side == TeamSide.Allied) ? "Allied" : "German";
-					string bgName = (string)((CCRow)MainForm.BGroups.Rows[bgIndex])["Name"];
+					string bgName = (string)MainForm.BGroups.Rows[bgIndex]["Name"];
 					throw new Exception("Invalid team type " + teamTypeCode + " in " + sideDesc + "  battlegroup \"" + bgName + "\".  Team type codes cannot be greater than 38.");
 				}							
 				this.teamComboBoxes[i - 1].Text = MainForm.TeamTypes[teamTypeCode];								
@@ -157,12 +157,12 @@ namespace BGEdit {
 			CCTable teams = MainForm.TeamPair[(int)this.side];
 			for (int i = 0; i < teamTypes.Length; i++) {
 				for (int j = 0; j < teams.Rows.Count; j++) {
-					short teamType = (short)((CCRow)teams.Rows[j])["Type"];
+					short teamType = (short)teams.Rows[j]["Type"];
 					if (teamType == teamTypes[i]) {
 						childNode = new TreeNode();
-						string labelText = ((string)((CCRow)teams.Rows[j])[Constants.TeamName] + " (" + MainForm.TeamTypes[(int)teamType] + ")");
+						string labelText = ((string)teams.Rows[j][Constants.TeamName] + " (" + MainForm.TeamTypes[teamType] + ")");
 						childNode.Text = labelText;
-						childNode.Tag = (int)(short)((CCRow)teams.Rows[j])["Class"];
+						childNode.Tag = (int)(short)teams.Rows[j]["Class"];
 						node.Nodes.Add(childNode);
 					}
 				}
@@ -171,12 +171,12 @@ namespace BGEdit {
 
 		private void UpdateFPControls(int bgIndex) {
 			this.updatingFPControls = true;
-			int fpClass = (int)((CCRow)MainForm.BGroups.Rows[bgIndex])["Force Pool"];
+			int fpClass = (int)MainForm.BGroups.Rows[bgIndex]["Force Pool"];
 			CCTable fpools = MainForm.FPools;
 			int i = 0;
 			//find first representation of force pool
 			for (; i < fpools.Rows.Count; i++) {
-				if (fpClass == (int)((CCRow)fpools.Rows[i])["Class"])
+				if (fpClass == (int)fpools.Rows[i]["Class"])
 					break;
 			}
 			if (i == fpools.Rows.Count)
@@ -185,8 +185,8 @@ namespace BGEdit {
 			this.firstFPIndex = i; // save for when requested
 			// now locate representation for current date and difficulty
 			bool locatedFP = false;
-			for (; i < fpools.Rows.Count && (fpClass == (int)((CCRow)fpools.Rows[i])["Class"]); i++) {
-				if (MainForm.Date == (int)((CCRow)fpools.Rows[i])["Date"] && MainForm.Difficulty == (int)((CCRow)fpools.Rows[i])["Difficulty"]) {					
+			for (; i < fpools.Rows.Count && (fpClass == (int)fpools.Rows[i]["Class"]); i++) {
+				if (MainForm.Date == (int)fpools.Rows[i]["Date"] && MainForm.Difficulty == (int)fpools.Rows[i]["Difficulty"]) {					
 					this.UpdateFPTable(i);
 					locatedFP = true;
 					currentFPIndex = i;
@@ -219,23 +219,23 @@ namespace BGEdit {
 			for (int i = 1; i <= MaxTeamClass; i++) {
 				string classKey = "Team Class " + i;
 				string qtyKey = "Quantity " + i;
-				short teamClass = (short)((CCRow)fpools.Rows[fpIndex])[classKey];				
-				int qty = (int)((CCRow)fpools.Rows[fpIndex])[qtyKey];
+				short teamClass = (short)fpools.Rows[fpIndex][classKey];				
+				int qty = (int)fpools.Rows[fpIndex][qtyKey];
 				if (teamClass == -1)
 					break;
 				int j = 0;
 				for (; j < teamPair.Rows.Count; j++) {
-						if (teamClass == (short)((CCRow)teamPair.Rows[j])["Class"])
+						if (teamClass == (short)teamPair.Rows[j]["Class"])
 							break;
 				}
 				if (j == teamPair.Rows.Count) {
 					string sideName = (this.side == TeamSide.Allied) ? "AlsTeams" : "GETeams" ;
-					string fpName = (string)((CCRow)fpools.Rows[fpIndex])["Name"];
+					string fpName = (string)fpools.Rows[fpIndex]["Name"];
 					throw new Exception("Failed to locate team class " + teamClass + " contained in force pool \"" + fpName + "\" (Date = " + MainForm.Date + ", Difficulty = " + MainForm.Difficulty + ") from " + sideName + " file.");
 				}
 				DataRow row = this.dgTable.NewRow();				
 				row["Class"] = (int)teamClass;
-				row["Name"] = (string)((CCRow)teamPair.Rows[j])[Constants.TeamName];
+				row["Name"] = (string)teamPair.Rows[j][Constants.TeamName];
 				row["Quantity"] = qty;
 				this.dgTable.Rows.Add(row);
 			}
@@ -269,7 +269,7 @@ namespace BGEdit {
 			id++;
 			string key = "Team " + id + " Type";
 			int bgIndex = this.bgs[this.bgListBox.SelectedIndex];
-			((CCRow)MainForm.BGroups.Rows[bgIndex])[key] = senderBox.SelectedIndex;
+			MainForm.BGroups.Rows[bgIndex][key] = senderBox.SelectedIndex;
 		}
 
 		private void HandleListChanged(object sender, ListChangedEventArgs e) {
@@ -281,12 +281,12 @@ namespace BGEdit {
 			int teamClass = (int)this.dgTable.Rows[newRowIndex]["Class"];
 			int modifiedColumn = newRowIndex + 1;
 			string teamClassKey = "Team Class " + modifiedColumn;
-			if (teamClass != (short)((CCRow)MainForm.FPools.Rows[this.currentFPIndex])[teamClassKey]) {
+			if (teamClass != (short)MainForm.FPools.Rows[this.currentFPIndex][teamClassKey]) {
 				MessageBox.Show("Failed to update qty");
 				return;
 			}
 			string qtyKey = "Quantity " + modifiedColumn;
-			((CCRow)MainForm.FPools.Rows[this.currentFPIndex])[qtyKey] = dgTable.Rows[newRowIndex]["Quantity"];
+			MainForm.FPools.Rows[this.currentFPIndex][qtyKey] = dgTable.Rows[newRowIndex]["Quantity"];
 		}
 
 		private void HandleAddButtonClick(object sender, EventArgs e) {
@@ -332,7 +332,7 @@ namespace BGEdit {
 			for (i = 1; i < MaxTeamClass; i++) {
 				teamClassKey = "Team Class " + i;
 				qtyKey = "Quantity " + i;
-				int fpTeamClass = (short)((CCRow)fpools.Rows[fpIndex])[teamClassKey];
+				int fpTeamClass = (short)fpools.Rows[fpIndex][teamClassKey];
 				if (fpTeamClass == -1)
 					break;
 			}
@@ -340,10 +340,10 @@ namespace BGEdit {
 				MessageBox.Show("Out of team space");
 				return;
 			}
-			((CCRow)fpools.Rows[fpIndex])[teamClassKey] = (short)teamClass;
-			((CCRow)fpools.Rows[fpIndex])[qtyKey] = qty;
+			fpools.Rows[fpIndex][teamClassKey] = (short)teamClass;
+			fpools.Rows[fpIndex][qtyKey] = qty;
 			teamClassKey = "Team Class " + (i + 1);
-			((CCRow)fpools.Rows[fpIndex])[teamClassKey] = (short)-1;
+			fpools.Rows[fpIndex][teamClassKey] = (short)-1;
 		}
 
 		private void DeleteTeam(int fpIndex, int teamClass) {
@@ -357,7 +357,7 @@ namespace BGEdit {
 			for (i = 1; i < MaxTeamClass; i++) {
 				teamClassKey = "Team Class " + i;
 				qtyKey = "Quantity " + i;
-				fpTeamClass = (short)((CCRow)fpools.Rows[fpIndex])[teamClassKey];
+				fpTeamClass = (short)fpools.Rows[fpIndex][teamClassKey];
 				if (fpTeamClass == teamClass || fpTeamClass == -1)
 					break;
 			}
@@ -368,9 +368,9 @@ namespace BGEdit {
 			while (fpTeamClass != -1 && i < MaxTeamClass) {
 				nextTeamClassKey = "Team Class " + (i + 1);
 				nextQtyKey = "Quantity " + (i + 1);
-				((CCRow)fpools.Rows[fpIndex])[teamClassKey] = (short)((CCRow)fpools.Rows[fpIndex])[nextTeamClassKey];
-				((CCRow)fpools.Rows[fpIndex])[qtyKey] = ((CCRow)fpools.Rows[fpIndex])[nextQtyKey];
-				fpTeamClass = (short)((CCRow)fpools.Rows[fpIndex])[teamClassKey];
+				fpools.Rows[fpIndex][teamClassKey] = (short)fpools.Rows[fpIndex][nextTeamClassKey];
+				fpools.Rows[fpIndex][qtyKey] = fpools.Rows[fpIndex][nextQtyKey];
+				fpTeamClass = (short)fpools.Rows[fpIndex][teamClassKey];
 				teamClassKey = nextTeamClassKey;
 				qtyKey = nextQtyKey;
 				i++;				// we've already set i at this point, so we need to increment it
@@ -378,8 +378,8 @@ namespace BGEdit {
 			if (i == MaxTeamClass) {	// i.e., we just finished moving up teams from the end of the pool, so we need to cleanup the last guy from before				
 				teamClassKey = "Team Class " + i;
 				qtyKey = "Quantity " + i;
-				((CCRow)fpools.Rows[fpIndex])[teamClassKey] = (short)-1;
-				((CCRow)fpools.Rows[fpIndex])[qtyKey] = 0;
+				fpools.Rows[fpIndex][teamClassKey] = (short)-1;
+				fpools.Rows[fpIndex][qtyKey] = 0;
 			}
 		}
 

@@ -53,7 +53,7 @@ namespace BGEdit
 				int curFPIndex = form.SelectedFP;
 				TeamSide curSide = form.Side;
 
-				string curFP = (string)((CCRow)MainForm.FPools.Rows[curFPIndex])["Name"];
+				string curFP = (string)MainForm.FPools.Rows[curFPIndex]["Name"];
 				this.singleRadioButton.Text = "Replicate to force pools within \"" 
 					+ curFP + "\" only";
 				
@@ -131,7 +131,7 @@ namespace BGEdit
 			curClassLastTime = -1;
 
 			// Class of our FP that we're going to replicate
-			int fpClass = curClass= (int)((CCRow)fpTable.Rows[curFPIndex])["Class"];
+			int fpClass = curClass= (int)fpTable.Rows[curFPIndex]["Class"];
 
 			try
 			{
@@ -140,7 +140,7 @@ namespace BGEdit
 					if (i != progressBar.Value)
 						progressBar.Value = i;
 
-					string fpName = (string)((CCRow)fpTable.Rows[i])["Name"];
+					string fpName = (string)fpTable.Rows[i]["Name"];
 
 					// animation FP's start with "American", "Allied" or "German" -- pass  
 					// by the animation FP's
@@ -150,9 +150,9 @@ namespace BGEdit
 						fpName.IndexOf("German")!=-1)
 						continue;
 
-					curNationality = (byte)((CCRow)fpTable.Rows[i])["Nationality"];
+					curNationality = (byte)fpTable.Rows[i]["Nationality"];
 
-					curClass = (int)((CCRow)fpTable.Rows[i])["Class"];
+					curClass = (int)fpTable.Rows[i]["Class"];
 
 					if ((replicateMode == ReplicateMode.All) || 
 						(replicateMode == ReplicateMode.Side) && (curNationality == (int)curSide))
@@ -171,8 +171,8 @@ namespace BGEdit
 						((replicateMode == ReplicateMode.Side) && (curNationality == (int)curSide)) ||
 						((replicateMode == ReplicateMode.FP) && (curClass == fpClass)))
 					{
-						int fpDate = (int)((CCRow)fpTable.Rows[i])["Date"];
-						int fpDifficulty = (int)((CCRow)fpTable.Rows[i])["Difficulty"]; 
+						int fpDate = (int)fpTable.Rows[i]["Date"];
+						int fpDifficulty = (int)fpTable.Rows[i]["Difficulty"]; 
 
 						if ((fpDate!=curDate) && (fpDifficulty==curDifficulty))
 							CopyForcePool(newFPIndex, i);
@@ -198,10 +198,10 @@ namespace BGEdit
 
 			for(i=fpIndex; i<MainForm.FPools.Rows.Count; ++i)
 			{
-				int thisDate = (int)((CCRow)MainForm.FPools.Rows[i])["Date"];
-				int thisDifficulty = (int)((CCRow)MainForm.FPools.Rows[i])["Difficulty"];
+				int thisDate = (int)MainForm.FPools.Rows[i]["Date"];
+				int thisDifficulty = (int)MainForm.FPools.Rows[i]["Difficulty"];
 
-				curClass = (int)((CCRow)MainForm.FPools.Rows[i])["Class"];
+				curClass = (int)MainForm.FPools.Rows[i]["Class"];
 
 				if ((thisDate==curDate) &&
 					(thisDifficulty==curDifficulty) &&
@@ -230,8 +230,8 @@ namespace BGEdit
 				slotName = "Team Class " + i.ToString();
 				qtyName = "Quantity " + i.ToString();
 			
-				((CCRow)tbl.Rows[destFPIndex])[slotName] = (short)-1;
-				((CCRow)tbl.Rows[destFPIndex])[qtyName] = 0;
+				tbl.Rows[destFPIndex][slotName] = (short)-1;
+				tbl.Rows[destFPIndex][qtyName] = 0;
 			}
 				
 			for(i=1; i<=MaxTeamClass; ++i)
@@ -239,11 +239,11 @@ namespace BGEdit
 				slotName = "Team Class " + i.ToString();
 				qtyName = "Quantity " + i.ToString();
 			
-				val = (short)((CCRow)tbl.Rows[sourceFPIndex])[slotName];
-				cls = (int)((CCRow)tbl.Rows[sourceFPIndex])[qtyName];
+				val = (short)tbl.Rows[sourceFPIndex][slotName];
+				cls = (int)tbl.Rows[sourceFPIndex][qtyName];
 
-				((CCRow)tbl.Rows[destFPIndex])[slotName] = val;
-				((CCRow)tbl.Rows[destFPIndex])[qtyName] = cls;
+				tbl.Rows[destFPIndex][slotName] = val;
+				tbl.Rows[destFPIndex][qtyName] = cls;
 				if (val == -1)
 					return;
 			}

@@ -45,7 +45,7 @@ namespace BGEdit
 
 				int curFPIndex = curForm.SelectedFP;
 				TeamSide curSide = curForm.Side;
-				string curFPName = (string)((CCRow)MainForm.FPools.Rows[curFPIndex])["Name"];
+				string curFPName = (string)MainForm.FPools.Rows[curFPIndex]["Name"];
 
 				this.singleRadioButton.Text =
 					"Replicate to force pools within \"" + curFPName +
@@ -115,7 +115,7 @@ namespace BGEdit
 			int			prevTeamClass = -1;
 			int			srcFPIndex = curFPIndex;
 
-			curFPTeamClass = (int)((CCRow)tbl.Rows[curFPIndex])["Class"];
+			curFPTeamClass = (int)tbl.Rows[curFPIndex]["Class"];
 			try
 			{
 				for(i = 0; i < tbl.Rows.Count; i++)
@@ -128,12 +128,12 @@ namespace BGEdit
 						curProgBar.Value = i;
 
 					// Default force pools are never replicated.
-					curName = (string)((CCRow)tbl.Rows[i])["Name"];
+					curName = (string)tbl.Rows[i]["Name"];
 					if(curName.IndexOf("Allied") != -1 || curName.IndexOf("American") != -1 || curName.IndexOf("German") != -1)
 						continue;
 
-					curNationality = (byte)((CCRow)tbl.Rows[i])["Nationality"];
-					curTeamClass = (int)((CCRow)tbl.Rows[i])["Class"];
+					curNationality = (byte)tbl.Rows[i]["Nationality"];
+					curTeamClass = (int)tbl.Rows[i]["Class"];
 
 					if( replicateMode == ReplicateMode.All
 						|| (replicateMode == ReplicateMode.Side && (byte)curSide == curNationality) )
@@ -146,8 +146,8 @@ namespace BGEdit
 						|| ( (replicateMode == ReplicateMode.Side && (byte)curSide == curNationality)
 								|| (replicateMode == ReplicateMode.FP && curTeamClass == curFPTeamClass) ) )
 					{
-		                curFPDate = (int)((CCRow)tbl.Rows[i])["Date"];
-		                curFPDifficulty = (int)((CCRow)tbl.Rows[i])["Difficulty"];
+		                curFPDate = (int)tbl.Rows[i]["Date"];
+		                curFPDifficulty = (int)tbl.Rows[i]["Difficulty"];
 
 						if(curFPDate == curDate && curFPDifficulty != curDifficulty)
 							CopyForcePool(srcFPIndex, i);
@@ -175,9 +175,9 @@ namespace BGEdit
 
 			for(j = fpIndex; j < MainForm.FPools.Rows.Count; j++)
 			{
-				j_date = (int)((CCRow)MainForm.FPools.Rows[j])["Date"];
-				j_diff = (int)((CCRow)MainForm.FPools.Rows[j])["Difficulty"];
-				j_class = (int)((CCRow)MainForm.FPools.Rows[j])["Class"];
+				j_date = (int)MainForm.FPools.Rows[j]["Date"];
+				j_diff = (int)MainForm.FPools.Rows[j]["Difficulty"];
+				j_class = (int)MainForm.FPools.Rows[j]["Class"];
 
 				if(j_date == curDate && j_diff == curDifficulty && j_class == fpClass)
 					return j;
@@ -205,19 +205,19 @@ namespace BGEdit
 				colName = "Team Class " + l.ToString();
 				colName_qty = "Quantity " + l.ToString();
 
-				((CCRow)tbl.Rows[destFPIndex])[colName] = (short)-1;
-				((CCRow)tbl.Rows[destFPIndex])[colName_qty] = 0;
+				tbl.Rows[destFPIndex][colName] = (short)-1;
+				tbl.Rows[destFPIndex][colName_qty] = 0;
 			}
 			for(l = 1; l <= MaxTeamClass; l++)
 			{
 				colName = "Team Class " + l.ToString();
 				colName_qty = "Quantity " + l.ToString();
 
-				lcl_tc = (short)((CCRow)tbl.Rows[sourceFPIndex])[colName];
-				lcl_qty = (int)((CCRow)tbl.Rows[sourceFPIndex])[colName_qty];
+				lcl_tc = (short)tbl.Rows[sourceFPIndex][colName];
+				lcl_qty = (int)tbl.Rows[sourceFPIndex][colName_qty];
 
-				((CCRow)tbl.Rows[destFPIndex])[colName] = (short)lcl_tc;
-				((CCRow)tbl.Rows[destFPIndex])[colName_qty] = lcl_qty;
+				tbl.Rows[destFPIndex][colName] = (short)lcl_tc;
+				tbl.Rows[destFPIndex][colName_qty] = lcl_qty;
 
 				if(lcl_tc == (short)-1)
 					return;
