@@ -216,8 +216,8 @@ namespace BGEdit
 		void CopyForcePool(int sourceFPIndex,
 				int destFPIndex)
 		{
-			int i, cls;
-			short val;
+			int i, quantity;
+			short teamClass;
 			string slotName = "";
 			string qtyName = "";
 
@@ -239,12 +239,12 @@ namespace BGEdit
 				slotName = "Team Class " + i.ToString();
 				qtyName = "Quantity " + i.ToString();
 			
-				val = (short)tbl.Rows[sourceFPIndex][slotName];
-				cls = (int)tbl.Rows[sourceFPIndex][qtyName];
+				teamClass = (short)tbl.Rows[sourceFPIndex][slotName];
+				quantity = (int)tbl.Rows[sourceFPIndex][qtyName];
 
-				tbl.Rows[destFPIndex][slotName] = val;
-				tbl.Rows[destFPIndex][qtyName] = cls;
-				if (val == -1)
+				tbl.Rows[destFPIndex][slotName] = teamClass;
+				tbl.Rows[destFPIndex][qtyName] = quantity;
+				if (teamClass == -1)
 					return;
 			}
 		}

@@ -7,7 +7,7 @@ namespace BGEdit
 {
 	public class DiffReplicateForm : System.Windows.Forms.Form
 	{
-		private const int MaxTeamClass = 0x2D;
+		private const int MaxTeamClass = 45;
 
 		private enum ReplicateMode
 		{
@@ -191,8 +191,8 @@ namespace BGEdit
 			int			l;
 			string		colName = "";
 			string		colName_qty = "";
-			short		lcl_tc;
-			int			lcl_qty;
+			short		teamClass;
+			int			quantity;
 			CCTable		tbl;
 
 			tbl = MainForm.FPools;
@@ -213,13 +213,13 @@ namespace BGEdit
 				colName = "Team Class " + l.ToString();
 				colName_qty = "Quantity " + l.ToString();
 
-				lcl_tc = (short)tbl.Rows[sourceFPIndex][colName];
-				lcl_qty = (int)tbl.Rows[sourceFPIndex][colName_qty];
+				teamClass = (short)tbl.Rows[sourceFPIndex][colName];
+				quantity = (int)tbl.Rows[sourceFPIndex][colName_qty];
 
-				tbl.Rows[destFPIndex][colName] = (short)lcl_tc;
-				tbl.Rows[destFPIndex][colName_qty] = lcl_qty;
+				tbl.Rows[destFPIndex][colName] = teamClass;
+				tbl.Rows[destFPIndex][colName_qty] = quantity;
 
-				if(lcl_tc == (short)-1)
+				if(teamClass == -1)
 					return;
 			}
 		}
