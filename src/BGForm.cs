@@ -46,7 +46,7 @@ namespace BGEdit {
 			teamComboBoxes[12] = this.comboBox13;
 			teamComboBoxes[13] = this.comboBox14;
 			teamComboBoxes[14] = this.comboBox15;
-			for (int i = 0; i < 15; i++) {
+			for (int i = 0; i < teamComboBoxes.Length; i++) {
 				teamComboBoxes[i].DropDownStyle = ComboBoxStyle.DropDownList;
 				teamComboBoxes[i].SelectionChangeCommitted += new EventHandler(HandleSelectionChangeCommitted);
 				teamComboBoxes[i].Tag = i;
@@ -113,7 +113,7 @@ namespace BGEdit {
 
 		private void UpdateBGForm(int bgIndex) {
 			
-			for (int i = 0; i < 15; i++) {
+			for (int i = 0; i < teamComboBoxes.Length; i++) {
 				teamComboBoxes[i].Items.Clear();
 				for (int j = 0; j < MainForm.TeamTypes.Length; j++)
 					teamComboBoxes[i].Items.Add(MainForm.TeamTypes[j]);
@@ -125,7 +125,7 @@ namespace BGEdit {
 		}
 
 		private void UpdateBGControls(int bgIndex) {			
-			for (int i = 1; i <= 15; i++) {
+			for (int i = 1; i <= teamComboBoxes.Length; i++) {
 				string key = "Team " + i + " Type";
 				int teamTypeCode = (int)MainForm.BGroups.Rows[bgIndex][key];
 				if (teamTypeCode > 38) { // position of last team type id

@@ -289,7 +289,7 @@ namespace BGEdit
 				{
 					// difficulty
 					int i = int.Parse(svalue);
-					if (i >= 0 && i < 5)
+					if (i >= 0 && i < MainForm.DifficultyLabels.Length)
 					{
 						MainForm.Difficulty = i;
 					}
@@ -580,7 +580,7 @@ namespace BGEdit
 			// create progress form
 			ProgressForm progressForm = new ProgressForm();
 			ProgressBar progressBar = progressForm.ProgressBar;
-			progressBar.Maximum = 2;
+			progressBar.Maximum = fileSpec.Length;
 			progressBar.Minimum = 0;
 			progressBar.Value = 0;
 			progressForm.Show();
@@ -610,7 +610,7 @@ namespace BGEdit
 				// repack individually
 				progressForm.Text = "Saving BGroups.adb and FPools.adb";
 				i = 0;
-				for (; i < 2; i++)
+				for (; i < fileSpec.Length; i++)
 				{
 					progressBar.Value = i;
 					progressForm.Refresh();
@@ -631,7 +631,7 @@ namespace BGEdit
 				// save as txt
 				progressForm.Text = "Saving BGroups.txt and FPools.txt";
 				i = 0;
-				for (; i < 2; i++)
+				for (; i < fileSpec.Length; i++)
 				{
 					progressBar.Value = i;
 					progressForm.Refresh();
@@ -641,7 +641,7 @@ namespace BGEdit
 				}
 			}
 
-			progressBar.Value = 2;
+			progressBar.Value = fileSpec.Length;
 			progressForm.Refresh();
 			progressForm.Close();
 		}

@@ -56,7 +56,7 @@ namespace BGEdit
 				dateComboBox.Items.Add ( i.ToString() );
 			}
 
-			for ( i = 0; i < 5; i++ )
+			for ( i = 0; i < MainForm.DifficultyLabels.Length; i++ )
 			{
 				difficultyComboBox.Items.Add ( MainForm.DifficultyLabels[i] );
 			}

@@ -41,11 +41,11 @@ namespace BGEdit{
                 HandleRadioButtonCheckedChanged);
             // difficulty
             diffComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-            diffLabels = new string[6]; // one more than MainForm.DifficultyLabels to include 'All'
+            diffLabels = new string[MainForm.DifficultyLabels.Length + 1]; // one more than MainForm.DifficultyLabels to include 'All'
             diffLabels[0] = "All";
-            for(int i = 0; i < 5; i++)
+            for(int i = 0; i < MainForm.DifficultyLabels.Length; i++)
                 diffLabels[i+1] = MainForm.DifficultyLabels[i];
-            for(int i = 0; i < 6; i++)
+            for(int i = 0; i < diffLabels.Length; i++)
                 diffComboBox.Items.Add(diffLabels[i]);
             diffComboBox.SelectedIndex = 0;
             ready = false;
