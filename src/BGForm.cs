@@ -160,8 +160,7 @@ namespace BGEdit {
 					short teamType = (short)teams.Rows[j]["Type"];
 					if (teamType == teamTypes[i]) {
 						childNode = new TreeNode();
-						string labelText = ((string)teams.Rows[j][Constants.TeamName] + " (" + MainForm.TeamTypes[teamType] + ")");
-						childNode.Text = labelText;
+						childNode.Text = (string)teams.Rows[j][Constants.TeamName] + " (" + MainForm.TeamTypes[teamType] + ")";
 						childNode.Tag = (int)(short)teams.Rows[j]["Class"];
 						node.Nodes.Add(childNode);
 					}

@@ -485,8 +485,7 @@ namespace BGEdit
 
 				// unpack individually
 				progressForm.Text = "Loading AlsTeams.adb, GETeams.adb, BGroups.adb, and FPools.adb";
-				int i = 0;
-				for (; i < fileSpec.Length; i++)
+				for (int i = 0; i < fileSpec.Length; i++)
 				{
 					progressBar.Value = i;
 
@@ -523,8 +522,7 @@ namespace BGEdit
 			else
 			{
 				progressForm.Text = "Loading AlsTeams.txt, GETeams.txt, BGroups.txt, and FPools.txt";
-				int i = 0;
-				for (; i < fileSpec.Length; i++)
+				for (int i = 0; i < fileSpec.Length; i++)
 				{
 					progressBar.Value = i;
 					progressForm.Refresh();
@@ -564,8 +562,7 @@ namespace BGEdit
 			}
 
 			// check to make sure that it is okay to save both (neither has Read-Only attribute)
-			int i = 0;
-			for (; i < fileSpec.Length; i++)
+			for (int i = 0; i < fileSpec.Length; i++)
 			{
 				string fileName = Path.Combine(MainForm.SourceDir, fileSpec[i].name + "." + ext);
 				if (File.Exists(fileName) &&
@@ -609,8 +606,7 @@ namespace BGEdit
 
 				// repack individually
 				progressForm.Text = "Saving BGroups.adb and FPools.adb";
-				i = 0;
-				for (; i < fileSpec.Length; i++)
+				for (int i = 0; i < fileSpec.Length; i++)
 				{
 					progressBar.Value = i;
 					progressForm.Refresh();
@@ -630,8 +626,7 @@ namespace BGEdit
 			{
 				// save as txt
 				progressForm.Text = "Saving BGroups.txt and FPools.txt";
-				i = 0;
-				for (; i < fileSpec.Length; i++)
+				for (int i = 0; i < fileSpec.Length; i++)
 				{
 					progressBar.Value = i;
 					progressForm.Refresh();
@@ -728,8 +723,7 @@ namespace BGEdit
 				return null;
 			}
 
-			string value = (string)objValue;
-			return value;
+			return (string)objValue;
 		}
 
 		/// <summary>

@@ -136,8 +136,7 @@ namespace BGEdit{
             if(i < 0) throw new Exception("Class code not found");
             // advance 1 to be at the begining of the number
             i++;
-            int j = int.Parse(str.Substring(i,str.Length-i-1));
-            return j;
+            return int.Parse(str.Substring(i,str.Length-i-1));
         }     
         void HandleCloseButtonClick(object sender,EventArgs e){
             Close();
